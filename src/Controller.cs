@@ -11,7 +11,7 @@ public class Controller : MonoBehaviour {
 	void Start () {
 		carspawner = GetComponent<CarSpawner>();
 		// The spawner must have created its car before this runs.
-		car = carspawner.car_;
+		car = carspawner.car;
 		mobilecarcontroller = car.GetComponent<MobileCarController>();
 	
 	}

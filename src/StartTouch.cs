@@ -6,11 +6,11 @@ public class StartTouch : MonoBehaviour {
 	
 	public GUITexture background;
 	public GUIText text;
-	GoogleMobileAdsDemoScript googleads;
+	GoogleAdsTest googleads;
 	// Use this for initialization
 	
 	void Awake() {
-	googleads = FindObjectOfType(typeof(GoogleMobileAdsDemoScript)) as GoogleMobileAdsDemoScript;
+	googleads = FindObjectOfType(typeof(GoogleAdsTest)) as GoogleAdsTest;
 	}
 
 	/// <summary>

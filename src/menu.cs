@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class menu : MonoBehaviour {
+	public string performancearea;
+}
