@@ -57,7 +57,7 @@ public class GarageTests {
 	[Fact]
 	public void EachUpgradePaysAdvancesTheStageChangesTheStoredValueAndRebuildsTheCar () {
 		Game.Play("load garage");
-		PlayerPrefs.SetInt("Money", 10000);
+		PlayerPrefs.SetInt("Money", 8000);
 		Game.Run("run 1");
 		CarInstantiate cars = Game.Find<CarInstantiate>();
 		GameObject first = cars.car;
@@ -68,13 +68,14 @@ public class GarageTests {
 		Assert.Equal(1140, PlayerPrefs.GetFloat("0weight"), 0.01);
 		Assert.Equal(1140, cars.car.GetComponent<Rigidbody>().mass, 0.01);
 		Assert.Equal("1140 kg", Game.Find<Performance>().weight_text.text);
+		Assert.Equal("4278", Game.Find<Performance>().handling_text.text);
 		Game.Run("set menu performancearea engine", "call Performance UpgradeEngine", "set menu performancearea ecu", "call Performance UpgradeEcu");
 		Assert.Equal(200 * 1.06 * 1.06, PlayerPrefs.GetFloat("0hp"), 0.01);
 		Assert.Equal(250 * 1.06 * 1.06, PlayerPrefs.GetFloat("0nm"), 0.01);
 		foreach(string area in new string[] { "suspension", "weight", "engine", "ecu" })
 			Assert.Equal(1, PlayerPrefs.GetInt("0" + area + "stage"));
-		Assert.Equal(2000, PlayerPrefs.GetInt("Money"));
-		Assert.Equal(2000, Game.Find<Money>().dollar);
+		Assert.Equal(0, PlayerPrefs.GetInt("Money"));
+		Assert.Equal(0, Game.Find<Money>().dollar);
 	}
 
 	[Fact]

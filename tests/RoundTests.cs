@@ -66,10 +66,13 @@ public class RoundTests {
 	}
 
 	[Fact]
-	public void ACollisionThrowsTheOpenRunAway () {
+	public void ACollisionThrowsTheOpenRunAwayUntilItClears () {
 		Game.Round("run 1", "velocity 6 0 10", "run 200", "hit", "velocity 0 0 10", "run 200");
 		Assert.Equal(0, Game.Find<ScoreListener>().overall);
 		Assert.Equal(1, Game.Find<ScoreListener>().combo);
+		Assert.True(Game.Find<ScoreListener>().collision);
+		Game.Run("clear", "run 1");
+		Assert.False(Game.Find<ScoreListener>().collision);
 	}
 
 	[Fact]
