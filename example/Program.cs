@@ -114,7 +114,6 @@ public static class Program {
 	public static void Run (string line) {
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if(w.Length == 0) return;
-		Rigidbody car = UnityEngine.Object.FindObjectOfType(typeof(Rigidbody)) as Rigidbody;
 		switch(w[0]){
 		case "load": Application.LoadLevel(w[1]); break;
 		case "touch": fingers.Add(new Touch { position = new Vector2(Number(w[1]), Number(w[2])), phase = Enum.Parse<TouchPhase>(w[3]) }); break;
@@ -124,18 +123,24 @@ public static class Program {
 			Input.touches = new Touch[0];
 			fingers.Clear();
 			break;
-		case "velocity": car.velocity = new Vector3(Number(w[1]), Number(w[2]), Number(w[3])); break;
-		case "hit": car.gameObject.SendMessage("OnCollisionEnter"); break;
-		case "clear": car.gameObject.SendMessage("OnCollisionExit"); break;
+		case "velocity": Car().velocity = new Vector3(Number(w[1]), Number(w[2]), Number(w[3])); break;
+		case "hit": Car().gameObject.SendMessage("OnCollisionEnter"); break;
+		case "clear": Car().gameObject.SendMessage("OnCollisionExit"); break;
 		case "set":
-			FieldInfo field = Script(w[1]).GetType().GetField(w[2]);
-			field.SetValue(Script(w[1]), Convert.ChangeType(w[3], field.FieldType, CultureInfo.InvariantCulture));
+			UnityEngine.Object script = Script(w[1]);
+			FieldInfo field = script.GetType().GetField(w[2]);
+			field.SetValue(script, Convert.ChangeType(w[3], field.FieldType, CultureInfo.InvariantCulture));
 			break;
-		case "call": Script(w[1]).GetType().GetMethod(w[2]).Invoke(Script(w[1]), null); break;
+		case "call":
+			script = Script(w[1]);
+			script.GetType().GetMethod(w[2]).Invoke(script, null);
+			break;
 		case "show": Show(); break;
 		default: Console.WriteLine("unknown command: " + w[0]); break;
 		}
 	}
+
+	static Rigidbody Car () => UnityEngine.Object.FindObjectOfType(typeof(Rigidbody)) as Rigidbody;
 
 	static float Number (string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
