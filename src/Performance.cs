@@ -222,12 +222,12 @@ weight_ = PlayerPrefs.GetFloat(System.Convert.ToString(carinstantiate.index) + "
 	}	
 	
 	// Purchase something
-	public void Purchase(int x){
+	public void Purchase(int cost){
 		
 		// Money is taken only when the balance covers the price, and an exact balance is left at
 		// 0. On failure nothing is stored.
-		if(PlayerPrefs.GetInt("Money") - x >=0){
-		PlayerPrefs.SetInt("Money",PlayerPrefs.GetInt("Money") - x);
+		if(PlayerPrefs.GetInt("Money") - cost >=0){
+		PlayerPrefs.SetInt("Money",PlayerPrefs.GetInt("Money") - cost);
 		PlayerPrefs.Save();
 		canpurchase = true;
 		// Keeps the shown money in step with the stored balance.
