@@ -112,31 +112,31 @@ public static class Program {
 	}
 
 	public static void Run (string line) {
-		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		if(w.Length == 0) return;
-		switch(w[0]){
-		case "load": Application.LoadLevel(w[1]); break;
-		case "touch": fingers.Add(new Touch { position = new Vector2(Number(w[1]), Number(w[2])), phase = Enum.Parse<TouchPhase>(w[3]) }); break;
+		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if(words.Length == 0) return;
+		switch(words[0]){
+		case "load": Application.LoadLevel(words[1]); break;
+		case "touch": fingers.Add(new Touch { position = new Vector2(Number(words[1]), Number(words[2])), phase = Enum.Parse<TouchPhase>(words[3]) }); break;
 		case "run":
 			Input.touches = fingers.ToArray();
-			for(int i = 0; i < int.Parse(w[1]); i++) Engine.Frame();
+			for(int i = 0; i < int.Parse(words[1]); i++) Engine.Frame();
 			Input.touches = new Touch[0];
 			fingers.Clear();
 			break;
-		case "velocity": Car().velocity = new Vector3(Number(w[1]), Number(w[2]), Number(w[3])); break;
+		case "velocity": Car().velocity = new Vector3(Number(words[1]), Number(words[2]), Number(words[3])); break;
 		case "hit": Car().gameObject.SendMessage("OnCollisionEnter"); break;
 		case "clear": Car().gameObject.SendMessage("OnCollisionExit"); break;
 		case "set":
-			UnityEngine.Object script = Script(w[1]);
-			FieldInfo field = script.GetType().GetField(w[2]);
-			field.SetValue(script, Convert.ChangeType(w[3], field.FieldType, CultureInfo.InvariantCulture));
+			UnityEngine.Object script = Script(words[1]);
+			FieldInfo field = script.GetType().GetField(words[2]);
+			field.SetValue(script, Convert.ChangeType(words[3], field.FieldType, CultureInfo.InvariantCulture));
 			break;
 		case "call":
-			script = Script(w[1]);
-			script.GetType().GetMethod(w[2]).Invoke(script, null);
+			script = Script(words[1]);
+			script.GetType().GetMethod(words[2]).Invoke(script, null);
 			break;
 		case "show": Show(); break;
-		default: Console.WriteLine("unknown command: " + w[0]); break;
+		default: Console.WriteLine("unknown command: " + words[0]); break;
 		}
 	}
 
