@@ -148,7 +148,7 @@ weight_ = PlayerPrefs.GetFloat(System.Convert.ToString(carinstantiate.index) + "
 		Destroy(carinstantiate.car);
 		carinstantiate.Instantiat();
 		Stage();
-		
+		CalculateProgress();
 		}		
 	}
 	}  
@@ -196,7 +196,10 @@ weight_ = PlayerPrefs.GetFloat(System.Convert.ToString(carinstantiate.index) + "
 		System.Convert.ToString(carinstantiate.index) + "nm"));		
 		PlayerPrefs.Save();
 
+		Destroy(carinstantiate.car);
+		carinstantiate.Instantiat();
 		Stage();
+		CalculateProgress();
 		}		
 	}
 	}
@@ -216,7 +219,10 @@ weight_ = PlayerPrefs.GetFloat(System.Convert.ToString(carinstantiate.index) + "
 		PlayerPrefs.SetFloat(System.Convert.ToString(carinstantiate.index) + "nm", 1.06f * PlayerPrefs.GetFloat(
 		System.Convert.ToString(carinstantiate.index) + "nm"));		
 		PlayerPrefs.Save();
+		Destroy(carinstantiate.car);
+		carinstantiate.Instantiat();
 		Stage();
+		CalculateProgress();
 		}		
 	}
 	}	

@@ -118,6 +118,7 @@ void RoundOver(){
 	// money, and stores a new best if this score is equal or higher.
 	if(final_add == false && carspawner.countdown == 0){
 		overall = overall + currentscore;
+		currentscore = 0;
 		final_add = true;
 		PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") +(int)(overall/10));
 		if(PlayerPrefs.GetInt(Application.loadedLevelName + "highscore") <= (int)overall){

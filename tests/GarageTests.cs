@@ -64,12 +64,16 @@ public class GarageTests {
 		Game.Run("set menu performancearea suspension", "call Performance UpgradeSuspension");
 		Assert.Equal(0.82f, PlayerPrefs.GetFloat("0suspension"));
 		Assert.NotSame(first, cars.car);
+		Assert.Equal("4065", Game.Find<Performance>().handling_text.text);
 		Game.Run("set menu performancearea weight", "call Performance UpgradeWeight");
 		Assert.Equal(1140, PlayerPrefs.GetFloat("0weight"), 0.01);
 		Assert.Equal(1140, cars.car.GetComponent<Rigidbody>().mass, 0.01);
 		Assert.Equal("1140 kg", Game.Find<Performance>().weight_text.text);
 		Assert.Equal("4278", Game.Find<Performance>().handling_text.text);
+		first = cars.car;
 		Game.Run("set menu performancearea engine", "call Performance UpgradeEngine", "set menu performancearea ecu", "call Performance UpgradeEcu");
+		Assert.NotSame(first, cars.car);
+		Assert.Equal("3548", Game.Find<Performance>().performance_text.text);
 		Assert.Equal(200 * 1.06 * 1.06, PlayerPrefs.GetFloat("0hp"), 0.01);
 		Assert.Equal(250 * 1.06 * 1.06, PlayerPrefs.GetFloat("0nm"), 0.01);
 		foreach(string area in new string[] { "suspension", "weight", "engine", "ecu" })
